@@ -29,6 +29,7 @@ namespace ZenleRia
             InitializeComponent();
 
             _softwarekeyboardservice = softwarekeyboardservice;
+            _softwarekeyboardservice.KeyboardHeightChanged += _softwarekeyboardservice_KeyboardHeightChanged;
 
             tbBarcode.Focused += Entry_Focused;
 
@@ -153,10 +154,7 @@ namespace ZenleRia
                 if (good.GoodImage != null && good.GoodImage.ImageData != null)
                 {
                     byte[] image = good.GoodImage.ImageData;
-                    MemoryStream ms = new MemoryStream(image);
-                    // The stream is captured and returned as is, so a second read by the image
-                    // loader would start at its end position.
-                    ImageSource goodImage = ImageSource.FromStream(() => ms);
+                    ImageSource goodImage = ImageSource.FromStream(() => new MemoryStream(image));
                     imgGood.Source = goodImage;
                 }
                 else

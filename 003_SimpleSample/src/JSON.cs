@@ -95,6 +95,11 @@ namespace SimpleSample
 
     public class WebClient
     {
+        /// <summary>
+        /// The web service's address; the host and the tests point it at this machine.
+        /// </summary>
+        public static string BaseAddress = "https://mobileapp.example";
+
         public async Task<List<CSATClientSentiment>> getCSATClientSentimentDataAsync()
         {
             List<CSATClientSentiment> returnData = await getCSATClientSentimentData();
@@ -111,7 +116,7 @@ namespace SimpleSample
             // defaulted fields and any assigned ones are sent.
             var strFilters = JsonConvert.SerializeObject(filters, Newtonsoft.Json.Formatting.None, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
             // The JSON is appended to the URL as it is, without URL encoding.
-            string url = "https://mobileapp.example/wservices/wsCSATService.asmx/getSentiment?strFilters=" + strFilters;
+            string url = BaseAddress + "/wservices/wsCSATService.asmx/getSentiment?strFilters=" + strFilters;
 
             HttpClient client = new HttpClient();
             var response = await client.GetAsync(url).ConfigureAwait(false);

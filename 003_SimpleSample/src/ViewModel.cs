@@ -17,12 +17,15 @@ namespace SimpleSample
 
 		public ViewModel()
 		{
+			StackData1 = new ObservableCollection<ChartData>();
+			StackData2 = new ObservableCollection<ChartData>();
+			StackData3 = new ObservableCollection<ChartData>();
 			GetData();
 		}
 
 		/// <summary>
-		/// Runs from the constructor without being awaited, so the series properties stay null
-		/// until the fetch completes, and nothing tells a bound view when they are assigned.
+		/// Runs from the constructor without being awaited; the series collections exist from the
+		/// start and are filled when the fetch completes, so a bound view follows their changes.
 		/// </summary>
 		public async void GetData()
 		{
@@ -102,9 +105,6 @@ namespace SimpleSample
 					}
 				}
 				ObservableCollection<ChartData> DoughnutChartData = new ObservableCollection<ChartData>();
-				ObservableCollection<ChartData> profBarChartData = new ObservableCollection<ChartData>();
-				ObservableCollection<ChartData> techBarChartData = new ObservableCollection<ChartData>();
-				ObservableCollection<ChartData> swiftBarChartData = new ObservableCollection<ChartData>();
 				Xamarin.Forms.Color profColor = Xamarin.Forms.Color.FromHex("0071BB");
 				Xamarin.Forms.Color techColor = Xamarin.Forms.Color.FromHex("FED431");
 				Xamarin.Forms.Color swiftColor = Xamarin.Forms.Color.FromHex("61C0FF");
@@ -133,15 +133,11 @@ namespace SimpleSample
 					// point in the other two series.
 					if (total > 0)
 					{
-						profBarChartData.Add(pData);
-						techBarChartData.Add(tData);
-						swiftBarChartData.Add(sData);
+						StackData1.Add(pData);
+						StackData2.Add(tData);
+						StackData3.Add(sData);
 					}
 				}
-
-				StackData1 = profBarChartData;
-				StackData2 = techBarChartData;
-				StackData3 = swiftBarChartData;
 			}
 		}
 
