@@ -74,19 +74,21 @@ namespace ClientApps.Tests
         }
 
         [Theory]
-        [InlineData(null, "Не найден")]
-        [InlineData("127.0.0.1:1", "Не найден")]
-        [InlineData("bad host", "Указан не действительный URL адрес до веб-сервиса")]
-        public void FailedLookupShowsNotFoundDefaults(string apiUrl, string name)
+        [InlineData(null, "4600000000099", "Не найден")]
+        [InlineData(null, "4600000000035", "Не найден")]
+        [InlineData("127.0.0.1:1", "4600000000099", "Не найден")]
+        [InlineData("bad host", "4600000000099", "Указан не действительный URL адрес до веб-сервиса")]
+        public void FailedLookupShowsNotFoundDefaults(string apiUrl, string barcode, string name)
         {
-            using var service = new Service(path => path.EndsWith("/4600000000011/2") ? (200, Milk) : (404, ""));
+            using var service = new Service(path => path.EndsWith("/4600000000011/2") ? (200, Milk)
+                : path.EndsWith("/4600000000035/2") ? (200, "null") : (404, ""));
             Preferences.Set("ApiURL", service.Address);
             var phone = Start();
             phone.Input("4600000000011");
             if (apiUrl != null)
                 CurrentSettings.ApiURL = apiUrl;
 
-            phone.Input("4600000000099");
+            phone.Input(barcode);
 
             Assert.Equal(name, View<Label>(phone, "lblGoodName").Text);
             Assert.Equal(string.Format("{0:C2}", 0m), View<Label>(phone, "lblPriceOut").Text);

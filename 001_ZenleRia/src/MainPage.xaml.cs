@@ -132,14 +132,12 @@ namespace ZenleRia
         {
             try
             {
-                var good = await goodsService.Get(barcode);
+                // A JSON null body gives no good; it is shown as the "not found" defaults.
+                var good = await goodsService.Get(barcode) ?? new Good();
 
                 if (good == null || good.ID == 0)
                     AppLog.MessageInfo($"Товар со штрихкодом [{barcode}] не найден.");
 
-                // The log call above does not return, so a null result reaches this line, throws,
-                // and lands in the catch below; the previous good's name, price and picture then
-                // stay on screen.
                 lblGoodName.Text = good.PrintName ?? "";
 
                 // "C2" uses the current culture's currency symbol and two decimals; "F2" gives

@@ -102,7 +102,19 @@ namespace SimpleSample
 
         public async Task<List<CSATClientSentiment>> getCSATClientSentimentDataAsync()
         {
-            List<CSATClientSentiment> returnData = await getCSATClientSentimentData();
+            List<CSATClientSentiment> returnData;
+            try
+            {
+                returnData = await getCSATClientSentimentData();
+            }
+            catch (Exception)
+            {
+                // No answer, a timeout or a body that is not the expected JSON gives an error
+                // record too, like a failing status.
+                CSATClientSentiment eData = new CSATClientSentiment();
+                eData.errorCode = ("Exception occur while loading data");
+                returnData = new List<CSATClientSentiment> { eData };
+            }
             return returnData;
         }
 

@@ -86,12 +86,18 @@ namespace SimpleSample
 						}
 						if (!string.IsNullOrEmpty(data.RegionName))
 						{
+							// A region name outside the five known ones comes back unshortened and
+							// gets its own zero entry in all three tables, so it shows as a region too.
+							string shortRegion = shortenRegionNames(data.RegionName);
+							if (!profBarData.ContainsKey(shortRegion))
+							{
+								profBarData[shortRegion] = 0;
+								techBarData[shortRegion] = 0;
+								swiftBarData[shortRegion] = 0;
+							}
 							switch (data.Class)
 							{
 								case "Professional Excellence":
-									// A region name outside the five known ones comes back
-									// unshortened, and indexing with that key throws because it is
-									// not in the seeded table.
 									profBarData[shortenRegionNames(data.RegionName)] += data.Happy_Closed;
 									break;
 								case "Technical Excellence":

@@ -32,11 +32,13 @@ namespace ZenleRia.Services
             
             try
             {
-                var client = GetClient();
-                client.Timeout =  TimeSpan.FromSeconds(10);
-                string result = await client.GetStringAsync($"{apiUrl}{barcode}/{PriceGroupID}");
+                using (var client = GetClient())
+                {
+                    client.Timeout =  TimeSpan.FromSeconds(10);
+                    string result = await client.GetStringAsync($"{apiUrl}{barcode}/{PriceGroupID}");
 
-                return JsonSerializer.Deserialize<Good>(result, options);
+                    return JsonSerializer.Deserialize<Good>(result, options);
+                }
             }
             catch(Exception)
             {
