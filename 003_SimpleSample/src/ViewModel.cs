@@ -98,13 +98,13 @@ namespace SimpleSample
 							switch (data.Class)
 							{
 								case "Professional Excellence":
-									profBarData[shortenRegionNames(data.RegionName)] += data.Happy_Closed;
+									profBarData[shortRegion] += data.Happy_Closed;
 									break;
 								case "Technical Excellence":
-									techBarData[shortenRegionNames(data.RegionName)] += data.Happy_Closed;
+									techBarData[shortRegion] += data.Happy_Closed;
 									break;
 								case "Swift response":
-									swiftBarData[shortenRegionNames(data.RegionName)] += data.Happy_Closed;
+									swiftBarData[shortRegion] += data.Happy_Closed;
 									break;
 							}
 						}
