@@ -69,7 +69,7 @@ namespace SimpleSample
         /// The service's JSON key contains a slash, so the field name differs from the wire name.
         /// </summary>
         [DataMember(Name = "GDC/Country1")]
-        public string GDC_002F_Country1;
+        public string GDC_Country1;
 
         [DataMember]
         public string RegionName;
