@@ -152,8 +152,7 @@ namespace ZenleRia
                 if (good.GoodImage != null && good.GoodImage.ImageData != null)
                 {
                     byte[] image = good.GoodImage.ImageData;
-                    ImageSource goodImage = ImageSource.FromStream(() => new MemoryStream(image));
-                    imgGood.Source = goodImage;
+                    imgGood.Source = ImageSource.FromStream(() => new MemoryStream(image));
                 }
                 else
                 {
