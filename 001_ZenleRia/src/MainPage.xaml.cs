@@ -132,8 +132,7 @@ namespace ZenleRia
         {
             try
             {
-                // A JSON null body gives no good; it is shown as the "not found" defaults.
-                var good = await goodsService.Get(barcode) ?? new Good();
+                var good = await goodsService.Get(barcode);
 
                 if (good == null || good.ID == 0)
                     AppLog.MessageInfo($"Товар со штрихкодом [{barcode}] не найден.");

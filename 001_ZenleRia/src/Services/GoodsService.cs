@@ -37,7 +37,8 @@ namespace ZenleRia.Services
                     client.Timeout =  TimeSpan.FromSeconds(10);
                     string result = await client.GetStringAsync($"{apiUrl}{barcode}/{PriceGroupID}");
 
-                    return JsonSerializer.Deserialize<Good>(result, options);
+                    // A JSON null body is answered with the "not found" Good too.
+                    return JsonSerializer.Deserialize<Good>(result, options) ?? new Good();
                 }
             }
             catch(Exception)
